@@ -58,7 +58,9 @@ public static class Program
 					Engine.Frame();
 					return;
 				case "alert":
+					// The press, then a frame in which a scene that it opens starts.
 					EtceteraAndroidManager.Press(rest);
+					Engine.Frame();
 					Engine.Frame();
 					return;
 				case "show":
