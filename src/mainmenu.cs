@@ -38,7 +38,7 @@ public class mainmenu : MonoBehaviour {
 				continueButton.began = false;
 			}
 			if (newgameButton.began) { 
-				Application.LoadLevel ("farm");
+				EraseData ();
 				newgameButton.began = false;
 			}
 		}
