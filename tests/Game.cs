@@ -17,10 +17,10 @@ public abstract class Game : IDisposable
 		UnityEngine.Random.seed = 7;
 	}
 
-	/// <summary>Starts the player at the splash, with these saved PlayerPrefs lines.</summary>
+	/// <summary>Starts the player at the splash, with these saved PlayerPrefs lines (null: as the last run left them).</summary>
 	protected void Start(string saved = "", bool android = false)
 	{
-		File.WriteAllText(prefs, saved.Replace(' ', '\n'));
+		if (saved != null) File.WriteAllText(prefs, saved.Replace(' ', '\n'));
 		AdManager.Esc = false;
 		Program.Boot(android, prefs);
 	}
@@ -39,6 +39,17 @@ public abstract class Game : IDisposable
 		foreach (var c in commands) Program.Command(c);
 		return output.ToString().Substring(from);
 	}
+
+	/// <summary>Waits a second at a time until done, for at most that many seconds.</summary>
+	protected void WaitFor(Func<bool> done, int seconds = 300)
+	{
+		while (!done() && seconds-- > 0) Run("wait 1");
+		Assert.True(done());
+	}
+
+	protected static T Get<T>(string name) where T : UnityEngine.Component => (T)UnityEngine.GameObject.Find(name).GetComponent(typeof(T));
+	protected static bool Shows(string name) => UnityEngine.GameObject.Find(name) != null;
+	protected static int Coins => UnityEngine.PlayerPrefs.GetInt("MyCoins", -1);
 
 	public void Dispose() => File.Delete(prefs);
 }
