@@ -329,7 +329,6 @@ namespace UnityEngine
 		static Dictionary<string, int> values = new Dictionary<string, int>();
 		public static string path
 		{
-			get => file;
 			set
 			{
 				file = value;
