@@ -44,7 +44,11 @@ public static class Program
 				case "click":
 					var g = GameObject.Find(rest);
 					if (g == null) Console.WriteLine("no active object " + rest);
-					else Press(Screen(g), Screen(g), 0);
+					else
+					{
+						var at = Screen(g);
+						Press(at, at, 0);
+					}
 					return;
 				case "tap":
 					Press(Point(a, 1), Point(a, 1), 0);
@@ -96,7 +100,7 @@ public static class Program
 	/// <summary>The camera that draws an object: its sprite's render camera, else the main camera.</summary>
 	static Camera Drawer(GameObject g) => g.GetComponent(typeof(exSprite)) is exSprite s && s.renderCamera != null ? s.renderCamera : Camera.main;
 
-	static Vector3 Screen(GameObject g) => Drawer(g) == null ? Vector3.zero : Drawer(g).WorldToScreenPoint(g.transform.position);
+	static Vector3 Screen(GameObject g) => Drawer(g) is Camera c ? c.WorldToScreenPoint(g.transform.position) : Vector3.zero;
 
 	static void Show()
 	{
