@@ -178,6 +178,12 @@ public class animal : MonoBehaviour
 		sick = false;
 		msgSick.SetActiveRecursively(false);
 		SetSickTime();
+		// Sickness hid the hunger balloon and replaced its death time.
+		if (hungry == true){
+			msgHungry.SetActiveRecursively(true);
+			nextDieTime = Time.time + Random.Range(60, 120);
+			msgHungryScript.MoveToParent();
+		}
 	}
 
 	public void Feed()
@@ -214,8 +220,10 @@ public class animal : MonoBehaviour
 
 		Instantiate(ingameManager.gravePrefab, transform.position, Quaternion.identity);
 
-		// Its balloons see the missing parent in MoveToParent and destroy themselves and their
-		// arrows.
+		// Hidden balloons run no Update, so they are destroyed here; each takes its arrow with it.
+		Destroy(msgSick);
+		Destroy(msgHungry);
+		Destroy(msgHarvest);
 		Destroy(gameObject);
 	}
 

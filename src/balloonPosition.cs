@@ -69,6 +69,11 @@ public class balloonPosition : MonoBehaviour
 
 	}
 
+	public void OnDestroy ()
+	{
+		Destroy(myArrow);
+	}
+
 	public void InitBalloon(Transform setParent)
 	{
 		myParent = setParent;

@@ -349,21 +349,21 @@ public class ingame : MonoBehaviour {
 			}
 			
 			// Only one upgrade dialog is open at a time, so both flags and both dialogs are reset
-			// together. UpgradeFarm may open a result message and set isMsg, which the isMsg =
-			// false further down then clears.
+			// together. isMsg is cleared first, so the result message that UpgradeFarm opens keeps it set.
 			if(buttonUpgrade2Yes.began || buttonUpgrade3Yes.began){
+				isMsg = false;
 				UpgradeFarm();
 				buttonUpgrade2Yes.began = false;
 				buttonUpgrade3Yes.began = false;
 				
 				msgFarm2.SetActiveRecursively(false);
 				msgFarm3.SetActiveRecursively(false);
-				isMsg = false;
 			}
 			
 			// The four confirm buttons share one handler. The animal bought is the one stored in
 			// nextSpawnAnimal when its dialog was opened.
 			if(buttonChickenYes.began||buttonPigYes.began||buttonGoatYes.began||buttonCowYes.began){
+				isMsg = false;
 				SpawnAnimal(nextSpawnAnimal);
 				buttonChickenYes.began = false;
 				buttonPigYes.began = false;
@@ -373,7 +373,6 @@ public class ingame : MonoBehaviour {
 				msgPig.SetActiveRecursively(false);
 				msgGoat.SetActiveRecursively(false);
 				msgCow.SetActiveRecursively(false);
-				isMsg = false;
 			}
 		}
 			
@@ -535,7 +534,7 @@ public class ingame : MonoBehaviour {
 				pressed = false;
 				// Touch uses a wider 20-pixel tap tolerance than the mouse.
 				if (Vector2.Distance(savedMousePos, Input.mousePosition) < 20) {
-					if(!buttonPressed)SelectAnimal();
+					if(!buttonPressed && !isTutorial && !isMsg)SelectAnimal();
 				}
 				buttonPressed = false;
 	        }

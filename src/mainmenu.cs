@@ -14,6 +14,7 @@ public class mainmenu : MonoBehaviour {
 	void Awake () {
 		AdmobAd.Instance().LoadBannerAd(AdmobAd.BannerAdType.SmartBanner, AdmobAd.AdLayout.Bottom, Vector3.zero, false, null, AdmobAd.TagForChildrenDirectedTreatment.NOT_TAGGED);
 		// Dialog button taps go to AdManager.ExitEvent, which receives the tapped button's label.
+		EtceteraAndroidManager.alertButtonClickedEvent -= new System.Action<string> (AdManager.ExitEvent);
 		EtceteraAndroidManager.alertButtonClickedEvent += new System.Action<string> (AdManager.ExitEvent);
 	}
 	void Start () {

@@ -12,6 +12,8 @@ public class uibutton : MonoBehaviour {
 	public bool stationary = false;
 	[HideInInspector]
 	public bool ended = false;
+	// Set from this button's press to its release, so that only a pressed button is released.
+	private bool pressed = false;
 	
 	// Use this for initialization
 	void Awake () {
@@ -19,10 +21,10 @@ public class uibutton : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (Input.GetMouseButtonUp (0) && detectMouseDown)
+		if (Input.GetMouseButtonUp (0) && detectMouseDown && pressed)
 						mouseUp ();
 		if (Input.touchCount > 0)
-						if (Input.GetTouch (0).phase == TouchPhase.Ended && detectMouseDown)
+						if (Input.GetTouch (0).phase == TouchPhase.Ended && detectMouseDown && pressed)
 								mouseUp ();
 		
 		// Each frame starts a coroutine that, one frame later, turns began into stationary and
@@ -34,6 +36,7 @@ public class uibutton : MonoBehaviour {
 		
 		if (clickSound != null)
 			audio.PlayOneShot (clickSound);
+		pressed = true;
 		
 		// With detectMouseDown off, the sound still plays but began stays false.
 		if (detectMouseDown) 
@@ -43,6 +46,7 @@ public class uibutton : MonoBehaviour {
 		began = false;
 		stationary = false;
 		ended = true;
+		pressed = false;
 	}
 	public IEnumerator checkState () {
 		if (began) {

@@ -170,7 +170,7 @@ namespace UnityEngine
 					Step(r);
 				}
 			}
-			foreach (var g in doomed) Kill(g);
+			for (int i = 0; i < doomed.Count; i++) Kill(doomed[i]);
 			doomed.Clear();
 			behaviours.RemoveAll(b => b.gone);
 			if (next != null)
@@ -221,7 +221,9 @@ namespace UnityEngine
 
 		static void Kill(GameObject g)
 		{
+			if (g.dead) return;
 			g.dead = true;
+			foreach (var b in g.components.OfType<MonoBehaviour>().Where(b => b.awake)) Call(b, "OnDestroy");
 			objects.Remove(g);
 			foreach (var c in g.transform.children) Kill(c.gameObject);
 		}

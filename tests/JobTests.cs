@@ -119,6 +119,11 @@ public class JobTests : Game
 		Run("click harvestButton");
 		Assert.InRange(Coins - coins + 20, 20, 44);
 		Run("tap 600 380");
+		// Sick while hungry: once cured it shows its hunger again, and has a hungry animal's time left.
+		WaitFor(() => chicken.sick && chicken.hungry);
+		Run("click msgSick(Clone)", "click medicButton", "tap 600 380", "wait 59");
+		Assert.True(Shows("msgHungry(Clone)"));
+		Run("click msgHungry(Clone)", "click feedButton", "tap 600 380");
 		WaitFor(() => chicken == null, 500);
 		Assert.True(Shows("grave(Clone)"));
 		Assert.Equal(0, PlayerPrefs.GetInt("MyChickenCount", -1));
