@@ -15,7 +15,7 @@ public class balloonPosition : MonoBehaviour
 	private uibutton myButton;
 	private ingame ingameScript;
 
-	private Vector3 myPosition;
+	private Vector3 myPosition = new Vector3(0, 0, 0);
 
 	private bool init = false;
 
@@ -25,11 +25,6 @@ public class balloonPosition : MonoBehaviour
 	private exViewportPosition arrowPos;
 	//0 right, 1 top, 2 left, 3 bottom
 	private int arrowSide;
-
-	public balloonPosition ()
-	{
-		myPosition = new Vector3(0, 0, 0);
-	}
 
 	public void Start ()
 	{
