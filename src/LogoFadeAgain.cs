@@ -46,13 +46,13 @@ public class LogoFadeAgain : MonoBehaviour
 				sprite.color = color;
 				
 			}else{
-				StartCoroutine(gotoMenu());
+				StartCoroutine(gotoLogo());
 			}		
 		}
 				
 	}
 	
-	public IEnumerator  gotoMenu (){
+	public IEnumerator  gotoLogo (){
 		yield return new WaitForSeconds(1);
 		Application.LoadLevel("logo");
 				
